@@ -1,0 +1,8 @@
+namespace Obsalin
+{
+    public class Account
+    {
+        public int Id { get; set; }
+        public string Code { get; set; }
+    }
+}
