@@ -12,10 +12,9 @@ internal class Module1 {
         if (Assembly.GetExecutingAssembly().FullName == Assembly.GetCallingAssembly().FullName)
         {
             StringBuilder builder = new StringBuilder();
-            string text = value;
-            for (int index = 0; index < text.Length; index++)
+            for (int index = 0; index < value.Length; index++)
             {
-                char c = text[index];
+                char c = value[index];
                 // The XOR yields an int, and the cast keeps only its low 16 bits, so only the
                 // key's low 16 bits affect the output.
                 builder.Append((char) (c ^ key));
