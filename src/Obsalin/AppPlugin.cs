@@ -26,7 +26,7 @@ namespace Obsalin
         public string Name()
         {
             // The account code and id are joined by a separator that Module1.SERT produces.
-            return this.Account.Code + global::Module1.SERT("찚", 669436983) + this.Account.Id;
+            return this.Account.Code + Module1.SERT("찚", 669436983) + this.Account.Id;
         }
 
         public FrmTemplate PluginForm()
