@@ -20,7 +20,7 @@ namespace Obsalin
 
         public readonly TextBox TxtKeyword = new TextBox();
         public readonly TextBox TxtCategory = new TextBox();
-        public readonly NumericUpDown NumTargetLimit = new NumericUpDown { Maximum = int.MaxValue, Value = 10 };
+        public readonly NumericUpDown NumTargetLimit = new NumericUpDown { Maximum = int.MaxValue };
         public readonly DataGridView GridResults = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true };
 
         private readonly ListBox lstLogs = new ListBox { Dock = DockStyle.Bottom, Height = 120 };
@@ -40,6 +40,7 @@ namespace Obsalin
             this.Account = account;
             this.FrmMenu = frmMenu;
             this.Session = new AppSession(account.Code, "Muaban.net", new AppSettings());
+            this.NumTargetLimit.Value = this.Session.TargetLimit;
             var inputs = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
             inputs.Controls.AddRange(new Control[]
             {
